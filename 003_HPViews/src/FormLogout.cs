@@ -32,6 +32,7 @@ namespace HPViews
         {
             Rectangle r = getCurrentResolution();
             Point p = new Point(r.Width - buttonLogout.Size.Width, r.Height - buttonLogout.Size.Height);
+            StartPosition = FormStartPosition.Manual;
             Location = p;
             RegistryKey regkey;
             String strCurrentUser;
@@ -39,7 +40,7 @@ namespace HPViews
             {
                 // Everything below sits in one catch, so a missing USERS key or user subkey ends
                 // up in the "cannot start" message.
-                regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\IXVEVO\WBT\USERS");
+                regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS");
                 strCurrentUser = regkey.GetValue("Current", "").ToString();
                 try
                 {
@@ -86,7 +87,7 @@ namespace HPViews
                     }
                     if (TCMode == "IE")
                     {
-                        regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\IXVEVO\WBT\USERS\" + strCurrentUser + "\\IE");
+                        regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + strCurrentUser + "\\IE");
                         string strAddress = regkey.GetValue("WebAddress", "www.homepage.example").ToString();
                         string strSearchAddress = regkey.GetValue("WebSearch", "www.google.com").ToString();
                         process_brokers.StartInfo.FileName = "iehp.exe";
@@ -95,7 +96,7 @@ namespace HPViews
                     }
                     if (TCMode == "XEN")
                     {
-                        regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\IXVEVO\WBT\USERS\" + strCurrentUser + "\\XEN");
+                        regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + strCurrentUser + "\\XEN");
                         string strAddress = regkey.GetValue("WebAddress", "about:blank").ToString();
                         // Unlike IE mode, an unset search page gives an empty "/SHP:" entry.
                         string strSearchAddress = regkey.GetValue("WebSearch", "").ToString();
@@ -108,7 +109,7 @@ namespace HPViews
                     {
                         // RDP settings come from the current user's hive, not the per-user IXVEVO
                         // key; the server name read here is not passed on.
-                        regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"\Software\Microsoft\Terminal Server Client\HPThinRDP");
+                        regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Terminal Server Client\HPThinRDP");
                         string strServerName = regkey.GetValue("ServerName", "").ToString();
                         process_brokers.StartInfo.FileName = "cetsc.exe";
                         process_brokers.StartInfo.Arguments = "HPThinRDP";

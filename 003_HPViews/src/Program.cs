@@ -14,7 +14,10 @@ namespace HPViews
         {
             // The form stays open for the whole session; it owns the client process and the
             // restart timer.
-            Application.Run(new FormLogout());
+            FormLogout form = new FormLogout();
+            // A form that closed itself in its constructor is disposed: nothing is left to run.
+            if (!form.IsDisposed)
+                Application.Run(form);
         }
     }
 }

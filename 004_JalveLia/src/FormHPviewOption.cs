@@ -366,15 +366,13 @@ namespace JalveLia
         {
             InitializeComponent();
             checkUserRight();
-            CenterForm(this);
             // The Leo, RDP and ICA buttons are hidden, so three button heights are cut from the
             // panel, the backdrop and the form; with 22-pixel buttons the form goes from 384 to
             // 318 pixels tall.
             panel1.Height -= radioButtonICA.Height * 3;
             panelBG.Height -= radioButtonICA.Height * 3;
-            // The form is centred before it is shrunk, so it sits 33 pixels above true centre.
-            // Move CenterForm after this line to centre the shorter form.
             this.Height =  FormHeight - radioButtonICA.Height * 3;
+            CenterForm(this);
         }
 
         private void checkUserRight()
@@ -411,9 +409,9 @@ namespace JalveLia
         {
             try
             {
-                // The leading backslash and the fixed account name differ from the path doSave
-                // builds. If this open fails, the catch skips all of the current-mode display.
-                RegistryKey regKey_User = Registry.LocalMachine.OpenSubKey("\\SOFTWARE\\IXVEVO\\WBT\\USERS\\user", true);
+                // The account name is fixed, as in doSave. If this open fails, the catch skips
+                // all of the current-mode display.
+                RegistryKey regKey_User = Registry.LocalMachine.OpenSubKey("SOFTWARE\\IXVEVO\\WBT\\USERS\\user", true);
                 int account = (int)regKey_User.GetValue(AccountDisabled, 0);
                 if (account == 1)
                 {
@@ -521,6 +519,7 @@ namespace JalveLia
                 // The form is placed in the middle of the primary screen's working area. Any
                 // failure leaves the default location.
                 Point p = new Point((r.Width - f.Width) / 2, (r.Height - f.Height) / 2);
+                f.StartPosition = FormStartPosition.Manual;
                 f.Location = p;
             }
             catch (Exception)

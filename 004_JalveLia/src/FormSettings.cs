@@ -157,7 +157,7 @@ namespace JalveLia
                 tabControlSettings.SelectedIndex = 0;
 
                 labelTitle.Text = "Web Appliance - Settings";
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\HP\WBT\USERS\" + user + @"\IE");
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user + @"\IE");
                 textBoxAddress.Text = key.GetValue("WebAddress", "").ToString();
                 key.Close();
             }
@@ -176,7 +176,7 @@ namespace JalveLia
                 tabControlSettings.SelectedIndex = 0;
 
                 labelTitle.Text = "Citrix XenDesktop - Settings";
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\HP\WBT\USERS\" + user + @"\XEN");
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user + @"\XEN");
                 textBoxAddress.Text = key.GetValue("WebAddress", "").ToString();
                 key.Close();
             }
@@ -194,7 +194,7 @@ namespace JalveLia
                 tabControlSettings.SelectedIndex = 0;
 
                 labelTitle.Text = "Microsoft RDP - Settings";
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(@"\Software\Microsoft\Terminal Server Client\HPThinRDP");
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Terminal Server Client\HPThinRDP");
 
                 textBoxAddress.Text = key.GetValue("ServerName", "").ToString();
                 int depth = (int)key.GetValue("Session Bpp", 32);
@@ -248,7 +248,7 @@ namespace JalveLia
                 tabControlSettings.SelectedIndex = 0;
 
                 labelTitle.Text = "VMware View - Settings";
-                String KeyPath = @"HKEY_LOCAL_MACHINE\SOFTWARE\HP\WBT\USERS\" + user + @"\VDM\settings";
+                String KeyPath = @"HKEY_LOCAL_MACHINE\SOFTWARE\IXVEVO\WBT\USERS\" + user + @"\VDM\settings";
 
                 textBoxAddress.Text = Registry.GetValue(KeyPath, "server", "").ToString();
                 textBoxUsername.Text = Registry.GetValue(KeyPath, "username", "").ToString();
@@ -280,7 +280,7 @@ namespace JalveLia
 
         private void doWeb()
         {
-            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"\SOFTWARE\HP\WBT\USERS\" + user + @"\IE");
+            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user + @"\IE");
             key.SetValue("WebAddress", textBoxAddress.Text);
             key.SetValue("WebSearch", "www.google.com");
             key.Close();
@@ -336,7 +336,7 @@ namespace JalveLia
                 catch { }
             }
 
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"\Software\Microsoft\Terminal Server Client\HPThinRDP");
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Terminal Server Client\HPThinRDP");
             key.SetValue("Alternate Shell", "");
             key.SetValue("AudioMode", 0);
             key.SetValue("Authentication Level", 0);
@@ -369,7 +369,7 @@ namespace JalveLia
 
         private void doXen()
         {
-            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"\SOFTWARE\HP\WBT\USERS\" + user + @"\XEN");
+            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user + @"\XEN");
             key.SetValue("WebAddress", textBoxAddress.Text);
             key.SetValue("WebSearch", "");
             key.Close();
@@ -405,8 +405,8 @@ namespace JalveLia
 
                 w = w.TrimEnd('/');
             }
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\HP\WBT\USERS\" + user, true);
-            RegistryKey key1 = key.CreateSubKey(@"\VDM\settings");
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user, true);
+            RegistryKey key1 = key.CreateSubKey(@"VDM\settings");
             
             key1.SetValue("brokersURL", "/broker/xml");
             key1.SetValue("ScreenMode", "0");

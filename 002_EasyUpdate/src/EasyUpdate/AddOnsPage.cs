@@ -506,9 +506,10 @@ namespace EasyUpdate
                     if ((int)regAddOn.GetValue("Instl", 0) == 1)
                     {
                         AddOn addon = new AddOn();
-                        // Both spellings of the prefix are stripped so the name can be matched,
-                        // case-insensitively, against section names in the ini file in ParseIni.
-                        addon.Name = strAddOns[i].Replace("AddOn ", "").Replace("Addon ", "");
+                        // The three spellings of the prefix (Mono's registry gives the lower-case
+                        // one) are stripped so the name can be matched, case-insensitively,
+                        // against section names in the ini file in ParseIni.
+                        addon.Name = strAddOns[i].Replace("AddOn ", "").Replace("Addon ", "").Replace("addon ", "");
                         addon.LocalVer = (String)regAddOn.GetValue("Build", "");
                         addon.Permanent = ((int)regAddOn.GetValue("Permanent", 0) == 1);
                         // Installed add-ons start checked, so clearing a box means remove rather
@@ -684,6 +685,9 @@ namespace EasyUpdate
                     // Permanent add-ons cannot be unchecked. The check is forced back on and
                     // nothing else changes.
                     e.NewValue = CheckState.Checked;
+                    // Mono's ListView ignores NewValue, so the check is also put back once this
+                    // event is over.
+                    BeginInvoke(new MethodInvoker(delegate { addon.item.Checked = true; }));
                     return;
                 }
                 addon.SelectedCAB = null;

@@ -133,7 +133,7 @@ namespace EasyUpdate
 
 			// Custom Initializations
 			SideLogoVisible = false;
-			VisibleButtons = (VB.back | VB.cancel | VB.help);
+			VisibleButtons = (VB.VB_BACK | VB.VB_NEXT | VB.VB_CANCEL | VB.VB_HELP);
 			WizardBorder = FormBorderStyle.FixedDialog;
 
 			lblInstallAddonsDesc.Text = EasyUpdateResources.STR_INSTALL_ADDONS_PAGE_DESCRIPTION;
@@ -228,7 +228,8 @@ namespace EasyUpdate
 			// cause the program to exit after installation
 			//
 			for( int i = 0; i < alAddOns.Count; i++ ) {
-				if( ((AddOn)alAddOns[i]).Name.Equals("IXVEVO EasyUpdate") ) {
+				// Any case: Mono's registry gives installed add-ons' names in lower case.
+				if( ((AddOn)alAddOns[i]).Name.Equals("IXVEVO EasyUpdate", StringComparison.OrdinalIgnoreCase) ) {
 					AddOn ao = (AddOn)alAddOns[i];
 					alAddOns.RemoveAt(i);
 					alAddOns.Add(ao);
@@ -291,7 +292,7 @@ namespace EasyUpdate
 			}
 
 			SetProgressText( EasyUpdateResources.STR_DONE );
-			VisibleButtons = VB.done;
+			VisibleButtons = VB.VB_DONE;
 			ShowButtons();
 		}
 
