@@ -100,10 +100,11 @@ namespace Tests
             Page<RadioButton>("rbAccept").Checked = true;
             Next();
 
+            Button done = wizard.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "Done");
             Next();
-            Assert.False(wizard.bCancellable);
-            Assert.True(Device.Until(() => wizard.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>())
-                .Any(b => b.Text == "Done" && b.Visible)));
+            wizard.Close();
+            Assert.True(wizard.Visible);
+            Assert.True(Device.Until(() => done.Visible));
 
             Assert.Equal(new[]
             {
@@ -117,6 +118,8 @@ namespace Tests
             ProgressBar bar = Page<ProgressBar>("pbarAddOns");
             Assert.Equal(bar.Maximum, bar.Value);
             Assert.Equal(EasyUpdateResources.STR_DONE, Page<Label>("lblProgress").Text);
+            done.PerformClick();
+            Assert.True(wizard.IsDisposed);
         }
 
         [Fact]
