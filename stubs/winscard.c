@@ -20,30 +20,32 @@
 
 static uint32_t contexts[MAX_HANDLES], cards[MAX_HANDLES], nextHandle = 0x1000;
 
-static int take(uint32_t *table, uint32_t handle)
+/* The slot holding handle (0 finds a free slot), or NULL. */
+static uint32_t *slot(uint32_t *table, uint32_t handle)
 {
 	for (int i = 0; i < MAX_HANDLES; i++)
-		if (handle && table[i] == handle) {
-			table[i] = 0;
-			return 1;
-		}
-	return 0;
+		if (table[i] == handle)
+			return &table[i];
+	return NULL;
 }
 
 static int known(uint32_t *table, uint32_t handle)
 {
-	for (int i = 0; i < MAX_HANDLES; i++)
-		if (handle && table[i] == handle)
-			return 1;
-	return 0;
+	return handle && slot(table, handle);
+}
+
+static int take(uint32_t *table, uint32_t handle)
+{
+	if (!known(table, handle))
+		return 0;
+	*slot(table, handle) = 0;
+	return 1;
 }
 
 static uint32_t give(uint32_t *table)
 {
-	for (int i = 0; i < MAX_HANDLES; i++)
-		if (!table[i])
-			return table[i] = nextHandle++;
-	return 0;
+	uint32_t *free = slot(table, 0);
+	return free ? (*free = nextHandle++) : 0;
 }
 
 /* Whether name stands in the ';'-separated list of the setting. */

@@ -47,15 +47,22 @@ namespace Tests
                 Device.Click(settings, "buttonNext_Click");
         }
 
-        /// <summary>Next on the main window for the mode of button, the settings finished, the end dialog answered.</summary>
-        private void Save(string button, DialogResult logOff)
+        /// <summary>
+        /// Next on the main window for the mode of button, the settings finished (with address, where
+        /// given), the end dialog answered.
+        /// </summary>
+        private void Save(string button, DialogResult logOff, string address = null)
         {
             main.Show();
             Control<RadioButton>(main, button).Checked = true;
             Device.Answering(() => Device.Click(main, "linkLabelNext_Click"), dialog =>
             {
                 if (dialog is FormSettings)
+                {
+                    if (address != null)
+                        Control<TextBox>(dialog, "textBoxAddress").Text = address;
                     Finish(dialog);
+                }
                 else
                     dialog.DialogResult = logOff;
             });
@@ -79,19 +86,8 @@ namespace Tests
         public void WebApplianceSaved_HPViewsStartsItsAddress()
         {
             Device.Set(User + @"\IE", "WebAddress", "http://old.test/");
-            main.Show();
-            Control<RadioButton>(main, "radioButtonIE").Checked = true;
 
-            Device.Answering(() => Device.Click(main, "linkLabelNext_Click"), dialog =>
-            {
-                if (dialog is FormSettings)
-                {
-                    Control<TextBox>(dialog, "textBoxAddress").Text = "http://portal.test/";
-                    Finish(dialog);
-                }
-                else
-                    dialog.DialogResult = DialogResult.Yes;
-            });
+            Save("radioButtonIE", DialogResult.Yes, "http://portal.test/");
 
             Assert.Equal("IE", Device.Get(User, "TCMODE"));
             Assert.Equal("HPviews.exe", Device.Get(@"HKEY_LOCAL_MACHINE\SOFTWARE\IXVEVO\WBT\Shell\Startup\01", "Application"));

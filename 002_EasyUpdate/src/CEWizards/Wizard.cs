@@ -24,9 +24,9 @@ namespace CEWizards
 			row.Dock = DockStyle.Bottom;
 			row.Height = 36;
 			row.FlowDirection = FlowDirection.RightToLeft;
-			Done_Button = AddButton( row, "Done", new EventHandler( Done_Click ) );
+			Done_Button = AddButton( row, "Done", new EventHandler( Close_Click ) );
 			Help_Button = AddButton( row, "Help", new EventHandler( Help_Click ) );
-			Cancel_Button = AddButton( row, "Cancel", new EventHandler( Cancel_Click ) );
+			Cancel_Button = AddButton( row, "Cancel", new EventHandler( Close_Click ) );
 			Next_Button = AddButton( row, "Next >", new EventHandler( Next_Click ) );
 			Back_Button = AddButton( row, "< Back", new EventHandler( Back_Click ) );
 
@@ -83,7 +83,8 @@ namespace CEWizards
 			step.Next();
 		}
 
-		private void Cancel_Click( object sender, EventArgs e )
+		// Cancel and Done.
+		private void Close_Click( object sender, EventArgs e )
 		{
 			Close();
 		}
@@ -94,11 +95,6 @@ namespace CEWizards
 			Button help = step.Controls["btnHelp"] as Button;
 			if( help != null )
 				help.PerformClick();
-		}
-
-		private void Done_Click( object sender, EventArgs e )
-		{
-			Close();
 		}
 	}
 }

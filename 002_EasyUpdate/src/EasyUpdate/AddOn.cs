@@ -43,7 +43,7 @@ namespace EasyUpdate
 		public static int CompareVersions (string a, string b)
 		{
 			if (a.Length == 0 || b.Length == 0)
-				return a.Length.CompareTo (0) - b.Length.CompareTo (0);
+				return (a.Length > 0 ? 1 : 0) - (b.Length > 0 ? 1 : 0);
 			string[] pa = a.Split ('.');
 			string[] pb = b.Split ('.');
 			for (int i = 0; i < Math.Max (pa.Length, pb.Length); i++) {
