@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using HPViews;
 using JalveLia;
@@ -180,14 +181,13 @@ namespace Tests
         public void NonAdministrator_IsRefused()
         {
             Device.Set(Users, "Current", "user");
+            Device.Set(User, "AccountDisabled", 1);
 
-            FormHPviewOption refused = null;
+            var messages = Device.Answering(() => typeof(FormHPviewOption).Assembly.EntryPoint.Invoke(null, null));
 
-            // As Program.Main runs it: Run returns at once, and consumes the quit that Exit posts.
-            var messages = Device.Answering(() => Application.Run(refused = new FormHPviewOption()));
-
-            Assert.StartsWith("Permission denied: You must have administrator's right", messages[0]);
-            refused.Dispose();
+            Assert.StartsWith("Permission denied: You must have administrator's right", messages.Single());
+            // The form's Load, which enables the account, never ran.
+            Assert.Equal(1, Device.Get(User, "AccountDisabled"));
         }
 
         [Fact]

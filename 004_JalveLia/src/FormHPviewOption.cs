@@ -398,10 +398,9 @@ namespace JalveLia
             {
                 MessageBox.Show("You must have administrator's right to execute this program.", "Permission denied",
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
-                // Application.Exit runs inside the constructor, before Application.Run has
-                // started. The message is shown, but this call alone may not stop the form from
-                // appearing.
-                Application.Exit();
+                // Closed inside the constructor, the form is disposed, and Program.Main does not
+                // run it.
+                Close();
             }
         }
 

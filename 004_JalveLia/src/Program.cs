@@ -11,7 +11,10 @@ namespace JalveLia
         [MTAThread]
         static void Main()
         {
-            Application.Run(new FormHPviewOption());
+            FormHPviewOption form = new FormHPviewOption();
+            // A form that closed itself in its constructor is disposed: nothing is left to run.
+            if (!form.IsDisposed)
+                Application.Run(form);
         }
     }
 }
