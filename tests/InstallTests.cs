@@ -34,7 +34,7 @@ namespace Tests
         {
             Pick("vdm client", 2);
             Row("RDP").item.Checked = true;
-            Pick("ixvevo easyupdate", 2);
+            Pick("ixvevo easyupdate", 1);
             Row("media player").item.Checked = false;
         }
 
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Picker_SetsChosenBuildAndNoneRemoves()
+        public void Picker_SetsChosenBuildAndNoneRemovesButPermanentHasNoNone()
         {
             Start();
 
@@ -56,6 +56,24 @@ namespace Tests
             Assert.Null(Row("vdm client").SelectedCAB);
             Assert.True(Row("vdm client").Remove);
             Assert.False(Row("vdm client").item.Checked);
+
+            Pick("ixvevo easyupdate", 0);
+            Assert.Null(Row("ixvevo easyupdate").SelectedCAB);
+            Assert.False(Row("ixvevo easyupdate").Remove);
+        }
+
+        [Fact]
+        public void Details_OlderBuildOfNewAddOn_SetsSpaceRequired()
+        {
+            Offer("[RDP]\nversion=5.0\nfile=rdp.cab\nsize=4194304\n\n[RDP]\nversion=4.0\nfile=rdp4.cab\nsize=314573\n");
+            Start();
+            Row("RDP").item.Checked = true;
+            Assert.Equal("4", Page<Label>("lblSpaceReq").Text);
+
+            Pick("RDP", 2);
+
+            Assert.Equal("0.3", Page<Label>("lblSpaceReq").Text);
+            Assert.Equal("49.7", Page<Label>("lblSpaceAfter").Text);
         }
 
         [Fact]

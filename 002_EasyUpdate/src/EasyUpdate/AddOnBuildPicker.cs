@@ -6,8 +6,9 @@ using System.Windows.Forms;
 namespace EasyUpdate
 {
 	/// <summary>
-	/// Picks the build of one add-on: None, the installed build, or a build of the index. On OK,
-	/// selection holds "None" or the chosen build, and m_CAB the CAB to install (null for none).
+	/// Picks the build of one add-on: None (not for a permanent add-on), the installed build, or a
+	/// build of the index. On OK, selection holds "None" or the chosen build, and m_CAB the CAB to
+	/// install (null for none).
 	/// </summary>
 	public class AddOnBuildPicker : Form
 	{
@@ -42,7 +43,8 @@ namespace EasyUpdate
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = addon.Name;
 
-			AddChoice( EasyUpdateResources.STR_NONE, "None", null );
+			if( !addon.Permanent )
+				AddChoice( EasyUpdateResources.STR_NONE, "None", null );
 			if( addon.LocalVer.Length > 0 )
 				AddChoice( addon.LocalVer + " (" + EasyUpdateResources.STR_CURRENTLY_INSTALLED + ")", addon.LocalVer, null );
 			foreach( CAB cab in addon.RemoteCabs ) {
@@ -56,7 +58,7 @@ namespace EasyUpdate
 			if( addon.SelectedCAB != null )
 				listBuilds.SelectedIndex = cabs.IndexOf( addon.SelectedCAB );
 			else
-				listBuilds.SelectedIndex = addon.LocalVer.Length > 0 && !addon.Remove ? 1 : 0;
+				listBuilds.SelectedIndex = selections.IndexOf( addon.LocalVer.Length > 0 && !addon.Remove ? addon.LocalVer : "None" );
 		}
 
 		private void AddChoice( string text, string choice, CAB cab )

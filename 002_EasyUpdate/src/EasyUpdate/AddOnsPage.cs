@@ -664,7 +664,6 @@ namespace EasyUpdate
         private void listAddOns_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
         {
             AddOn addon = (AddOn)listAddOns.Items[e.Index].Tag;
-            bool bEnableNext = false;
             if (addon.LocalVer.Length == 0)
             {
                 if (e.NewValue == CheckState.Checked)
@@ -703,12 +702,19 @@ namespace EasyUpdate
                 }
             }
 
-            // Space is recalculated from scratch for every row on each check change. New installs
-            // add their CAB size, and removals subtract the size of the latest CAB.
+            RecalculateSpaceAndNext();
+        }
+
+        private void RecalculateSpaceAndNext()
+        {
+            bool bEnableNext = false;
+            // Space is recalculated from scratch for every row on each check change and Details
+            // choice. New installs add their CAB size, and removals subtract the size of the latest
+            // CAB.
             spaceReq = 0;
             for (int i = 0; i < alAddOns.Count; i++)
             {
-                addon = (AddOn)alAddOns[i];
+                AddOn addon = (AddOn)alAddOns[i];
                 if (addon.LocalVer.Length == 0 && addon.SelectedCAB != null)
                 {
                     spaceReq += addon.SelectedCAB.filesize;
@@ -754,7 +760,6 @@ namespace EasyUpdate
                 return;
 		    AddOn addon = (AddOn)listAddOns.Items[listAddOns.SelectedIndices[0]].Tag;
 		    AddOnBuildPicker frm = new AddOnBuildPicker(addon);
-		    bool bEnableNext = false;
 		    if (frm.ShowDialog() == DialogResult.OK)
 		    {
 		        // A picker choice of "None" unchecks the row. For an installed add-on it also
@@ -770,19 +775,7 @@ namespace EasyUpdate
                     else
                         HighLightItem(addon.item, HighLightType.HIGHLIGHT_UPDATE);
                 }
-		        // spaceReq is not recalculated here, so the space labels may not reflect a build
-		        // picked in this dialog.
-		        for (int i = 0; i < alAddOns.Count; i++)
-		        {
-		            addon = (AddOn)alAddOns[i];
-		            if (addon.Remove || addon.SelectedCAB != null)
-		                bEnableNext = true;
-		        }
-                if (bEnableNext)
-                    this.VisibleButtons |= VB.VB_NEXT;
-                else
-                    this.VisibleButtons &= ~VB.VB_NEXT;
-                this.ShowButtons();
+		        RecalculateSpaceAndNext();
 		    }
 		    frm.Dispose();
 		}

@@ -23,6 +23,8 @@ namespace EasyUpdate
 			InfoBox info = new InfoBox();
 			info.Show();
 			info.SetInfo( EasyUpdateResources.STR_APP_TITLE, EasyUpdateResources.STR_DOWNLOADING_ADDON_DATA );
+			// The box is drawn before the fetch holds this thread (Refresh alone does not paint under Mono).
+			Application.DoEvents();
 			bool fetched = Server.GetAddOnFile( "AddOns.ini" );
 			info.Close();
 			if( !fetched )
