@@ -1,7 +1,8 @@
 /* Stand-in for the PC/SC smart-card service winscard.dll (built into libwinscard.so): a reader
- * and card device that this machine lacks. Windows' conventions: 32-bit handles written through
- * the caller's pointers, reader names in UTF-16, a list ended by a second null, lengths in
- * characters. Its settings are environment variables, read at each call:
+ * and card device that this machine lacks. Windows' conventions: pointer-sized handles written
+ * through the caller's pointers (on a 64-bit host they use the upper half too), reader names in
+ * UTF-16, a list ended by a second null, lengths in characters; releasing a context frees the
+ * card handles connected in it. Its settings are environment variables, read at each call:
  *   WINSCARD_READERS  the readers' names, separated by ';' (none when unset or empty)
  *   WINSCARD_CARDS    the names of the readers that hold a card, separated by ';' */
 #include <stdint.h>
@@ -10,6 +11,7 @@
 
 #define SCARD_S_SUCCESS 0
 #define SCARD_E_INVALID_HANDLE 0x80100003
+#define SCARD_E_NO_MEMORY 0x80100006
 #define SCARD_E_INSUFFICIENT_BUFFER 0x80100008
 #define SCARD_E_UNKNOWN_READER 0x80100009
 #define SCARD_E_NO_SMARTCARD 0x8010000C
@@ -18,10 +20,12 @@
 #define SCARD_PROTOCOL_T1 2
 #define MAX_HANDLES 64
 
-static uint32_t contexts[MAX_HANDLES], cards[MAX_HANDLES], nextHandle = 0x1000;
+/* owners[i] is the context that cards[i] was connected in. */
+static uintptr_t contexts[MAX_HANDLES], cards[MAX_HANDLES], owners[MAX_HANDLES];
+static uintptr_t nextHandle = UINTPTR_MAX - 0xFFFFFF;
 
 /* The slot holding handle (0 finds a free slot), or NULL. */
-static uint32_t *slot(uint32_t *table, uint32_t handle)
+static uintptr_t *slot(uintptr_t *table, uintptr_t handle)
 {
 	for (int i = 0; i < MAX_HANDLES; i++)
 		if (table[i] == handle)
@@ -29,12 +33,12 @@ static uint32_t *slot(uint32_t *table, uint32_t handle)
 	return NULL;
 }
 
-static int known(uint32_t *table, uint32_t handle)
+static int known(uintptr_t *table, uintptr_t handle)
 {
 	return handle && slot(table, handle);
 }
 
-static int take(uint32_t *table, uint32_t handle)
+static int take(uintptr_t *table, uintptr_t handle)
 {
 	if (!known(table, handle))
 		return 0;
@@ -42,9 +46,9 @@ static int take(uint32_t *table, uint32_t handle)
 	return 1;
 }
 
-static uint32_t give(uint32_t *table)
+static uintptr_t give(uintptr_t *table)
 {
-	uint32_t *free = slot(table, 0);
+	uintptr_t *free = slot(table, 0);
 	return free ? (*free = nextHandle++) : 0;
 }
 
@@ -63,21 +67,26 @@ static int listed(const char *setting, const char *name)
 	return 0;
 }
 
-int32_t SCardEstablishContext(uint32_t dwScope, void *reserved1, void *reserved2, uint32_t *phContext)
+int32_t SCardEstablishContext(uint32_t dwScope, void *reserved1, void *reserved2, uintptr_t *phContext)
 {
-	uint32_t handle = give(contexts);
+	uintptr_t handle = give(contexts);
 	if (!handle)
 		return (int32_t)SCARD_E_INVALID_HANDLE;
 	*phContext = handle;
 	return SCARD_S_SUCCESS;
 }
 
-int32_t SCardReleaseContext(uint32_t hContext)
+int32_t SCardReleaseContext(uintptr_t hContext)
 {
-	return take(contexts, hContext) ? SCARD_S_SUCCESS : (int32_t)SCARD_E_INVALID_HANDLE;
+	if (!take(contexts, hContext))
+		return (int32_t)SCARD_E_INVALID_HANDLE;
+	for (int i = 0; i < MAX_HANDLES; i++)
+		if (owners[i] == hContext)
+			cards[i] = 0;
+	return SCARD_S_SUCCESS;
 }
 
-int32_t SCardListReaders(uint32_t hContext, void *mszGroups, uint16_t *mszReaders, uint32_t *pcchReaders)
+int32_t SCardListReaders(uintptr_t hContext, void *mszGroups, uint16_t *mszReaders, uint32_t *pcchReaders)
 {
 	const char *readers = getenv("WINSCARD_READERS");
 	uint32_t need;
@@ -97,9 +106,10 @@ int32_t SCardListReaders(uint32_t hContext, void *mszGroups, uint16_t *mszReader
 	return SCARD_S_SUCCESS;
 }
 
-int32_t SCardConnect(uint32_t hContext, const uint16_t *szReader, int32_t dwShareMode,
-	int32_t dwPreferredProtocols, uint32_t *phCard, uint32_t *pdwActiveProtocol)
+int32_t SCardConnect(uintptr_t hContext, const uint16_t *szReader, int32_t dwShareMode,
+	int32_t dwPreferredProtocols, uintptr_t *phCard, uint32_t *pdwActiveProtocol)
 {
+	uintptr_t card;
 	char name[256];
 	size_t n = 0;
 	if (!known(contexts, hContext))
@@ -113,12 +123,15 @@ int32_t SCardConnect(uint32_t hContext, const uint16_t *szReader, int32_t dwShar
 		return (int32_t)SCARD_E_UNKNOWN_READER;
 	if (!listed("WINSCARD_CARDS", name))
 		return (int32_t)SCARD_E_NO_SMARTCARD;
-	*phCard = give(cards);
+	if (!(card = give(cards)))
+		return (int32_t)SCARD_E_NO_MEMORY;
+	owners[slot(cards, card) - cards] = hContext;
+	*phCard = card;
 	*pdwActiveProtocol = dwPreferredProtocols & SCARD_PROTOCOL_T1 ? SCARD_PROTOCOL_T1 : SCARD_PROTOCOL_T0;
 	return SCARD_S_SUCCESS;
 }
 
-int32_t SCardDisconnect(uint32_t hCard, int32_t dwDisposition)
+int32_t SCardDisconnect(uintptr_t hCard, int32_t dwDisposition)
 {
 	return take(cards, hCard) ? SCARD_S_SUCCESS : (int32_t)SCARD_E_INVALID_HANDLE;
 }

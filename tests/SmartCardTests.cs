@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using VDMClient;
 using Xunit;
 
@@ -6,6 +7,9 @@ namespace Tests
 {
     public class SmartCardTests
     {
+        [DllImport("winscard.dll")]
+        private static extern int SCardDisconnect(IntPtr hCard, int dwDisposition);
+
         private static SmartCard Insert(string readers, string cards)
         {
             Environment.SetEnvironmentVariable("WINSCARD_READERS", readers);
@@ -20,6 +24,8 @@ namespace Tests
 
             Assert.True(card.Connect());
             Assert.Equal("Reader One", card.ReaderName);
+            // The card handle that Connect keeps is still live: the service disconnects it.
+            Assert.Equal(0, SCardDisconnect(Device.Field<IntPtr>(card, "u_hCard"), 0));
             Assert.True(card.Connect());
             card.Disconnect();
             Assert.True(card.Connect());

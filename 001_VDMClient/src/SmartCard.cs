@@ -25,7 +25,9 @@ namespace VDMClient
 		private int SCARD_PROTOCOL_T1		= 0x02;
 		
 		public string ReaderName;
-		private uint u_hCard;
+		private IntPtr u_hCard;
+		// The context that u_hCard was connected in: it lives as long as the card handle.
+		private IntPtr u_hCardContext;
 
 		#region External Win32 Secure Hardware Access Functions
 		[DllImport("winscard.dll",CharSet=CharSet.Auto, SetLastError=true)]
@@ -40,13 +42,13 @@ namespace VDMClient
 		[DllImport("winscard.dll",CharSet=CharSet.Auto, SetLastError=true)]
 		private static extern int SCardReleaseContext
 			(
-			uint hContext
+			IntPtr hContext
 			);
 		
 		[DllImport("winscard.dll",CharSet=CharSet.Auto, SetLastError=true)]
 		private static extern int SCardListReaders
 			(
-			uint hContext, 
+			IntPtr hContext, 
 			IntPtr mszGroups, 
 			IntPtr mszReaders, 
 			out uint pcchReaders
@@ -55,7 +57,7 @@ namespace VDMClient
 		[DllImport("winscard.dll",CharSet=CharSet.Auto, SetLastError=true)]
 		private static extern int SCardConnect
 			(
-			uint        hContext, 
+			IntPtr      hContext, 
 			IntPtr      szReader, 
 			Int32       dwShareMode, 
 			int       dwPreferredProtocols, 
@@ -66,7 +68,7 @@ namespace VDMClient
 		[DllImport("winscard.dll",CharSet=CharSet.Auto, SetLastError=true)]
 		private static extern int SCardDisconnect
 			(
-			uint hCard, 
+			IntPtr hCard, 
 			Int32 dwDisposition
 			);
 		#endregion
@@ -74,7 +76,7 @@ namespace VDMClient
 		#region SmartCard Object Function Member
 		public SmartCard()
 		{
-			u_hCard = 0;
+			u_hCard = IntPtr.Zero;
 			ReaderName = "";
 		}
 
@@ -96,7 +98,7 @@ namespace VDMClient
 			bool Success = false;
 			int iReturnValue = 0;
 
-			uint u_hContext = 0;
+			IntPtr u_hContext = IntPtr.Zero;
 			IntPtr pu_hContext = Marshal.AllocHGlobal(Marshal.SizeOf(u_hContext));
 			
 			iReturnValue = SCardEstablishContext(
@@ -107,8 +109,8 @@ namespace VDMClient
 				);
 			if(iReturnValue==0)
 			{
-				// convert pointer to int
-				u_hContext=(uint)Marshal.ReadInt32(pu_hContext);
+				// the handle is pointer-sized
+				u_hContext=Marshal.ReadIntPtr(pu_hContext);
 
 				uint u_ReaderLength=0;
 				IntPtr p_ListReader=IntPtr.Zero;
@@ -157,8 +159,9 @@ namespace VDMClient
 			
 						if(iReturnValue==0)
 						{
-							// convert pointer to uint and set the u_hCard accordingly
-							u_hCard=(uint)Marshal.ReadInt32(pCardHandle);
+							// read the pointer-sized handle and set the u_hCard accordingly
+							u_hCard=Marshal.ReadIntPtr(pCardHandle);
+							u_hCardContext=u_hContext;
 							Success = true;
 						}
 						Marshal.FreeHGlobal(pCardHandle);
@@ -167,9 +170,10 @@ namespace VDMClient
 					Marshal.FreeHGlobal(p_ListReader);
 				}
 				
-				// The context is released on every path once it has been established, whether or
-				// not the card connection succeeded.
-				iReturnValue = SCardReleaseContext(u_hContext);
+				// Releasing the context frees the card handles connected in it, so it is released
+				// here only when no card was connected; else Disconnect releases it.
+				if(!Success)
+					iReturnValue = SCardReleaseContext(u_hContext);
 				
 			}
 			Marshal.FreeHGlobal(pu_hContext);
@@ -178,11 +182,12 @@ namespace VDMClient
 		
 		public void Disconnect()
 		{
-			// Errors from disconnecting an unconnected or zero handle are ignored, so this is also
-			// called before the first connection.
+			// Errors from disconnecting an unconnected or zero handle, and from releasing its
+			// context, are ignored, so this is also called before the first connection.
 			try
 			{
 				SCardDisconnect(u_hCard, SCARD_LEAVE_CARD);
+				SCardReleaseContext(u_hCardContext);
 			}
 			catch
 			{
