@@ -144,7 +144,12 @@ namespace Tests
         {
             FormSettings settings = Settings("RDP");
             Control<TextBox>(settings, "textBoxAddress").Text = "rdp.test";
-            Control<TrackBar>(settings, "trackBarResolution").Value = 1;
+            TrackBar resolution = Control<TrackBar>(settings, "trackBarResolution");
+            // With no RDP key yet, the slider still ends at the list's Full Screen entry.
+            resolution.Value = resolution.Maximum - 1;
+            resolution.Value = resolution.Maximum;
+            Assert.Equal("Full Screen", Control<Label>(settings, "labelSizeSelected").Text);
+            resolution.Value = 1;
             Control<ComboBox>(settings, "comboBoxColor").SelectedIndex = 2;
 
             Finish(settings);

@@ -645,6 +645,7 @@ namespace JalveLia
                     if (!hWndTray.Equals(IntPtr.Zero))
                         PostMessage(hWndTray, WM_COMMAND, (IntPtr)IDM_APP_LAUNCHTASKMGR, IntPtr.Zero);
                 }
+                f.Dispose();
             }
             catch (Exception error)
             {
@@ -800,6 +801,7 @@ namespace JalveLia
                 {
                     doSave();
                 }
+                formS.Dispose();
             }
             if (radioButtonVDM.Checked == true)
             {
@@ -810,6 +812,7 @@ namespace JalveLia
                 {
                     doSave();
                 }
+                formS.Dispose();
             }
             if (radioButtonXen.Checked == true)
             {
@@ -820,6 +823,7 @@ namespace JalveLia
                 {
                     doSave();
                 }
+                formS.Dispose();
             }
             if (radioButtonIE.Checked == true)
             {
@@ -830,6 +834,7 @@ namespace JalveLia
                 {
                     doSave();
                 }
+                formS.Dispose();
             }
             if (radioButtonRDP.Checked == true)
             {
@@ -842,6 +847,7 @@ namespace JalveLia
                 {
                     doSave();
                 }
+                formS.Dispose();
             }
         }
         /// <summary>

@@ -235,7 +235,8 @@ namespace JalveLia
             }
             catch
             {
-
+                // A missing key or value still bounds the resolution slider to the list.
+                initResolution(-1, -1);
             }
         }
 
