@@ -154,6 +154,18 @@ namespace Tests
         }
 
         [Fact]
+        public void IndexWithoutBlankLines_EndingInHeader_KeepsEverySection()
+        {
+            Offer("[VDM Client]\nversion=2.10\nfile=vdm210.cab\nsize=3145728\n" +
+                "[RDP]\nversion=5.0\nfile=rdp.cab\nsize=1048576\n[Media Player]");
+
+            Start();
+
+            Assert.Equal("2.10", Row("vdm client").LatestCAB.version);
+            Assert.Equal("RDP||1 MB|Yes", string.Join("|", Columns(Row("RDP").item)));
+        }
+
+        [Fact]
         public void CheckingNewAddOn_AddsItsSizeAndShowsNext()
         {
             Start();

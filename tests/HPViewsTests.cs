@@ -81,6 +81,8 @@ namespace Tests
 
             Assert.Empty(messages);
             Assert.True(form.IsDisposed);
+            // Started as the device starts it, the program ends at once.
+            typeof(FormLogout).Assembly.EntryPoint.Invoke(null, null);
             Assert.Equal("", Programs() + Device.Log("COREDLL_LOG"));
         }
 

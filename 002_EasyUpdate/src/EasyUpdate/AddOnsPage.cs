@@ -60,7 +60,7 @@ namespace EasyUpdate
         private System.Windows.Forms.PictureBox pbLegend;
         private System.Windows.Forms.Label lblLegend;
         private ArrayList alAddOns;
-        private int spaceFree, spaceReq;
+        private long spaceFree, spaceReq;
         private Color[] HighLights = new Color[4] 
         { 
             Color.White, 
@@ -465,9 +465,8 @@ namespace EasyUpdate
             // The volume is passed by name rather than by path, and the return value is not
             // checked, so on failure all three outputs stay zero and the page shows 0 free.
             GetDiskFreeSpaceEx("Hard Disk", ref FreeStore, ref TotalStore, ref FreeStore2);
-            // Only the low 32 bits of the free byte count are kept, so spaceFree holds just the
-            // part of the count below 4 GB.
-            spaceFree = FreeStore2.LowPart;
+            // The two halves of the free byte count are put together.
+            spaceFree = (long)(uint)FreeStore2.LowPart + ((long)FreeStore2.HighPart << 32);
             lblSpaceReq.Text = "0";
             // Before any row is checked nothing is required, so the free and after values start
             // equal. For example, 52,428,800 bytes shows as 50.
@@ -517,8 +516,10 @@ namespace EasyUpdate
                         addon.item.Checked = true;
                         alAddOns.Add(addon);
                     }
+                    regAddOn.Close();
                 }
             }
+            regAddOns.Close();
         }
 
         private void ParseIni()
@@ -569,8 +570,9 @@ namespace EasyUpdate
                     }
                     cab = new CAB();
                     // The line right after the header must be a key=value pair. A blank or
-                    // non-pair line ends the CAB with no fields set.
-                    str = reader.ReadLine().Trim();
+                    // non-pair line, the next header or the end of the file ends the CAB with no
+                    // fields set; a header is left for the outer loop.
+                    str = reader.Peek() == '[' ? "" : (reader.ReadLine() ?? "").Trim();
                     indx = str.IndexOf('=');
                     while (indx >= 0)
                     {
@@ -588,14 +590,13 @@ namespace EasyUpdate
                                 cab.filename = value;
                                 break;
                             case "size":
-                                // A non-numeric size throws here, and the exception is not caught
-                                // in this method.
-                                cab.filesize = int.Parse(value);
+                                // A non-numeric size counts as 0.
+                                int.TryParse(value, out cab.filesize);
                                 break;
                         }
-                        // At end of file the last pair has been read, so the loop stops and the
-                        // CAB is still added below.
-                        if (reader.EndOfStream)
+                        // At end of file, or before the next header, the last pair has been read,
+                        // so the loop stops and the CAB is still added below.
+                        if (reader.EndOfStream || reader.Peek() == '[')
                             break;
                         str = reader.ReadLine().Trim();
                         indx = str.IndexOf('=');

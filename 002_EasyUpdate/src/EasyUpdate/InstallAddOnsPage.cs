@@ -245,6 +245,7 @@ namespace EasyUpdate
 					hpunload.StartInfo = new System.Diagnostics.ProcessStartInfo("hpunload.exe", "\"AddOn " + ao.Name + "\"");
 					hpunload.Start();
 					hpunload.WaitForExit();
+					hpunload.Dispose();
 
 					actions ++;
 				}
@@ -273,6 +274,7 @@ namespace EasyUpdate
 					wceload.StartInfo = new System.Diagnostics.ProcessStartInfo("wceload.exe", "/noui \"\\temp\\" + ao.SelectedCAB.filename + "\"");
 					wceload.Start();
 					wceload.WaitForExit();
+					wceload.Dispose();
 				
 					// Delete the addon file, try 10 times
 					for( int j = 0; j < 10; j++ ) {
