@@ -102,7 +102,7 @@ namespace VDMClient
 			IntPtr pu_hContext = Marshal.AllocHGlobal(Marshal.SizeOf(u_hContext));
 			
 			iReturnValue = SCardEstablishContext(
-				SCARD_SHARE_SHARED,
+				(int)Scope.System,
 				IntPtr.Zero,
 				IntPtr.Zero,
 				pu_hContext
@@ -144,8 +144,8 @@ namespace VDMClient
 						ReaderName = Marshal.PtrToStringUni(p_ListReader);
 						
 						IntPtr pCardHandle=Marshal.AllocHGlobal(Marshal.SizeOf(u_hCard));
-						int resume=SCARD_PROTOCOL_T0;
-						IntPtr pProtocolResume=Marshal.AllocHGlobal(Marshal.SizeOf(resume));
+						int activeProtocol=SCARD_PROTOCOL_T0;
+						IntPtr pActiveProtocol=Marshal.AllocHGlobal(Marshal.SizeOf(activeProtocol));
 						// Accepting either T0 or T1 lets the card use whichever protocol it
 						// supports; the protocol actually chosen is not read back.
 						iReturnValue = SCardConnect(
@@ -154,7 +154,7 @@ namespace VDMClient
 							SCARD_SHARE_SHARED, 
 							SCARD_PROTOCOL_T0|SCARD_PROTOCOL_T1,							
 							pCardHandle,	
-							pProtocolResume 
+							pActiveProtocol 
 							);
 			
 						if(iReturnValue==0)
@@ -165,7 +165,7 @@ namespace VDMClient
 							Success = true;
 						}
 						Marshal.FreeHGlobal(pCardHandle);
-						Marshal.FreeHGlobal(pProtocolResume);
+						Marshal.FreeHGlobal(pActiveProtocol);
 					}
 					Marshal.FreeHGlobal(p_ListReader);
 				}
