@@ -48,7 +48,7 @@ class CESysInfo
 
 		String cString = new string(cSmOut);
 
-		if(cString.ToString().StartsWith("786R5")) return Units.t5540;
+		if(cString.StartsWith("786R5")) return Units.t5540;
 
 		return Units.t5530;	// Anything else must be a 5530
 	}

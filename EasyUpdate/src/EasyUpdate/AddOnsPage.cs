@@ -113,9 +113,9 @@ namespace EasyUpdate
             pboxBanner.Image = EasyUpdateResources.hpbar3;
             pbLegend.Image = EasyUpdateResources.border;
 
-            panelAdd.BackColor = this.HighLights[1];
-            panelRemove.BackColor = this.HighLights[2];
-            panelUpdate.BackColor = this.HighLights[3];
+            panelAdd.BackColor = this.HighLights[(int)HighLightType.HIGHLIGHT_ADD];
+            panelRemove.BackColor = this.HighLights[(int)HighLightType.HIGHLIGHT_REMOVE];
+            panelUpdate.BackColor = this.HighLights[(int)HighLightType.HIGHLIGHT_UPDATE];
             
             PopulateAddOns();
         }
@@ -625,7 +625,7 @@ namespace EasyUpdate
 		        sc[1].Text = addon.Name;
 				// Rows for add-ons that are not installed leave the local version column blank.
 				if (addon.LocalVer.Length > 0)
-					sc[2].Text = addon.LocalVer.ToString();
+					sc[2].Text = addon.LocalVer;
 		        if (addon.RemoteCabs.Count > 0)
 		        {
     				sc[3].Text = Math.Round(1.0 * addon.LatestCAB.filesize / 1024 / 1024, 2).ToString() + " MB";
@@ -742,7 +742,7 @@ namespace EasyUpdate
 			ListView lv = (ListView)sender;
 			if (lv.SelectedIndices.Count > 0)
 			{
-				int nSelectedIndex = ((ListView)sender).SelectedIndices[0];
+				int nSelectedIndex = lv.SelectedIndices[0];
 				// alAddOns is indexed by list position here. This works only because FillAddOnList
 				// adds rows in the same order as alAddOns.
 				lblDescription.Text = ((AddOn)(alAddOns[nSelectedIndex])).Description;
@@ -767,7 +767,7 @@ namespace EasyUpdate
 		        // marks the add-on for removal.
 		        addon.item.Checked = !frm.selection.Equals("None");
 		        addon.Remove = frm.selection.Equals("None") && addon.LocalVer.Length > 0;
-		        addon.SelectedCAB = (CAB)frm.m_CAB;
+		        addon.SelectedCAB = frm.m_CAB;
                 // Only installed add-ons kept on the device are recoloured here. They are shown as
                 // updating when a build was picked and as plain otherwise.
                 if (addon.LocalVer.Length > 0 && !addon.Remove) {

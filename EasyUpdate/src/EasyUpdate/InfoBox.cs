@@ -7,7 +7,7 @@ namespace EasyUpdate
 {
 	public class InfoBox : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblInfo;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -35,15 +35,15 @@ namespace EasyUpdate
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblInfo = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // label1
+            // lblInfo
             // 
-            this.label1.Location = new System.Drawing.Point(17, 17);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(197, 20);
-            this.label1.Text = "label1";
+            this.lblInfo.Location = new System.Drawing.Point(17, 17);
+            this.lblInfo.Name = "lblInfo";
+            this.lblInfo.Size = new System.Drawing.Size(197, 20);
+            this.lblInfo.Text = "label1";
             // 
             // InfoBox
             // 
@@ -52,7 +52,7 @@ namespace EasyUpdate
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.ClientSize = new System.Drawing.Size(225, 52);
             this.ControlBox = false;
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblInfo);
             this.Name = "InfoBox";
             this.Text = "InfoBox";
             this.Load += new System.EventHandler(this.InfoBox_Load);
@@ -82,7 +82,7 @@ namespace EasyUpdate
 		public void SetInfo( string Title, string Text )
 		{
 			this.Text = Title;
-			label1.Text = Text;
+			lblInfo.Text = Text;
 			this.Refresh();
 		}
 
