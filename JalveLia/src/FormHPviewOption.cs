@@ -19,16 +19,16 @@ namespace JalveLia
         private System.Windows.Forms.RadioButton radioButtonIE;
         private System.Windows.Forms.RadioButton radioButtonRDP;
         private System.Windows.Forms.RadioButton radioButtonICA;
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel panelModes;
         private System.Windows.Forms.Label labelInfo;
         private System.Windows.Forms.Panel panelInfo;
         private System.Windows.Forms.Button buttonClose;
         private System.Windows.Forms.Label labelTitle;
         private System.Windows.Forms.LinkLabel linkLabelNext;
         private System.Windows.Forms.Panel panelBG;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelIntro;
         private System.Windows.Forms.Button buttonHelp;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelCurrentModeTitle;
         private System.Windows.Forms.Label labelCurrentMode;
 
         [DllImport("coredll.dll")]
@@ -57,7 +57,7 @@ namespace JalveLia
             this.radioButtonIE = new System.Windows.Forms.RadioButton();
             this.radioButtonRDP = new System.Windows.Forms.RadioButton();
             this.radioButtonICA = new System.Windows.Forms.RadioButton();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.panelModes = new System.Windows.Forms.Panel();
             this.panelInfo = new System.Windows.Forms.Panel();
             this.linkLabelNext = new System.Windows.Forms.LinkLabel();
             this.labelInfo = new System.Windows.Forms.Label();
@@ -65,10 +65,10 @@ namespace JalveLia
             this.labelTitle = new System.Windows.Forms.Label();
             this.panelBG = new System.Windows.Forms.Panel();
             this.labelCurrentMode = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelCurrentModeTitle = new System.Windows.Forms.Label();
+            this.labelIntro = new System.Windows.Forms.Label();
             this.buttonHelp = new System.Windows.Forms.Button();
-            this.panel1.SuspendLayout();
+            this.panelModes.SuspendLayout();
             this.panelInfo.SuspendLayout();
             this.panelBG.SuspendLayout();
             this.SuspendLayout();
@@ -172,20 +172,20 @@ namespace JalveLia
             this.radioButtonICA.Visible = false;
             this.radioButtonICA.Click += new System.EventHandler(this.radioButtonICA_Click);
             // 
-            // panel1
+            // panelModes
             // 
-            this.panel1.BackColor = System.Drawing.Color.White;
-            this.panel1.Controls.Add(this.panelInfo);
-            this.panel1.Controls.Add(this.radioButtonLocal);
-            this.panel1.Controls.Add(this.radioButtonICA);
-            this.panel1.Controls.Add(this.radioButtonVDM);
-            this.panel1.Controls.Add(this.radioButtonRDP);
-            this.panel1.Controls.Add(this.radioButtonXen);
-            this.panel1.Controls.Add(this.radioButtonIE);
-            this.panel1.Controls.Add(this.radioButtonLeo);
-            this.panel1.Location = new System.Drawing.Point(8, 143);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(260, 230);
+            this.panelModes.BackColor = System.Drawing.Color.White;
+            this.panelModes.Controls.Add(this.panelInfo);
+            this.panelModes.Controls.Add(this.radioButtonLocal);
+            this.panelModes.Controls.Add(this.radioButtonICA);
+            this.panelModes.Controls.Add(this.radioButtonVDM);
+            this.panelModes.Controls.Add(this.radioButtonRDP);
+            this.panelModes.Controls.Add(this.radioButtonXen);
+            this.panelModes.Controls.Add(this.radioButtonIE);
+            this.panelModes.Controls.Add(this.radioButtonLeo);
+            this.panelModes.Location = new System.Drawing.Point(8, 143);
+            this.panelModes.Name = "panelModes";
+            this.panelModes.Size = new System.Drawing.Size(260, 230);
             // 
             // panelInfo
             // 
@@ -239,11 +239,11 @@ namespace JalveLia
             // panelBG
             // 
             this.panelBG.BackColor = System.Drawing.Color.Navy;
-            this.panelBG.Controls.Add(this.panel1);
+            this.panelBG.Controls.Add(this.panelModes);
             this.panelBG.Controls.Add(this.labelSelect);
             this.panelBG.Controls.Add(this.labelCurrentMode);
-            this.panelBG.Controls.Add(this.label2);
-            this.panelBG.Controls.Add(this.label1);
+            this.panelBG.Controls.Add(this.labelCurrentModeTitle);
+            this.panelBG.Controls.Add(this.labelIntro);
             this.panelBG.Controls.Add(this.buttonHelp);
             this.panelBG.Controls.Add(this.buttonClose);
             this.panelBG.Location = new System.Drawing.Point(2, 2);
@@ -260,23 +260,23 @@ namespace JalveLia
             this.labelCurrentMode.Text = "Default Desktop  ";
             this.labelCurrentMode.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
-            // label2
+            // labelCurrentModeTitle
             // 
-            this.label2.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular);
-            this.label2.ForeColor = System.Drawing.Color.White;
-            this.label2.Location = new System.Drawing.Point(8, 72);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(260, 19);
-            this.label2.Text = "Current Mode:";
+            this.labelCurrentModeTitle.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular);
+            this.labelCurrentModeTitle.ForeColor = System.Drawing.Color.White;
+            this.labelCurrentModeTitle.Location = new System.Drawing.Point(8, 72);
+            this.labelCurrentModeTitle.Name = "labelCurrentModeTitle";
+            this.labelCurrentModeTitle.Size = new System.Drawing.Size(260, 19);
+            this.labelCurrentModeTitle.Text = "Current Mode:";
             // 
-            // label1
+            // labelIntro
             // 
-            this.label1.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular);
-            this.label1.ForeColor = System.Drawing.Color.White;
-            this.label1.Location = new System.Drawing.Point(8, 30);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(260, 42);
-            this.label1.Text = "Use the IXVEVO Easy Config Utility to configure this thin client into one of the available modes.";
+            this.labelIntro.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular);
+            this.labelIntro.ForeColor = System.Drawing.Color.White;
+            this.labelIntro.Location = new System.Drawing.Point(8, 30);
+            this.labelIntro.Name = "labelIntro";
+            this.labelIntro.Size = new System.Drawing.Size(260, 42);
+            this.labelIntro.Text = "Use the IXVEVO Easy Config Utility to configure this thin client into one of the available modes.";
             // 
             // buttonHelp
             // 
@@ -307,7 +307,7 @@ namespace JalveLia
             this.Load += new System.EventHandler(this.FormHPviewOption_Load);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormHPviewOption_MouseDown);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormHPviewOption_MouseMove);
-            this.panel1.ResumeLayout(false);
+            this.panelModes.ResumeLayout(false);
             this.panelInfo.ResumeLayout(false);
             this.panelBG.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -318,10 +318,10 @@ namespace JalveLia
 
         private const string users_subkey = "SOFTWARE\\IXVEVO\\WBT\\USERS";
         private const string Subkey_User = "SOFTWARE\\IXVEVO\\WBT\\USERS\\";
-        private const string subkey = "SOFTWARE\\IXVEVO\\WBT";
+        private const string wbt_subkey = "SOFTWARE\\IXVEVO\\WBT";
         private const string ca_subkey = "SOFTWARE\\IXVEVO\\WBT\\ConnectionAdministrator2";
         private const string Subkey_Startup = "SOFTWARE\\IXVEVO\\WBT\\Shell\\Startup";
-        private const string SecondaryKey = "SOFTWARE\\Apps\\";
+        private const string Subkey_Apps = "SOFTWARE\\Apps\\";
 
         private const string AccountDisabled = "AccountDisabled";
         private const string Key_TCMODE = "TCMODE";
@@ -335,11 +335,11 @@ namespace JalveLia
         private const string Mode_RDP = "RDP";
         private const string Mode_ICA = "ICA";
 
-        private const string Modules_ICA = "AddOn ICA";
+        private const string Module_ICA = "AddOn ICA";
         private const string Module_IE = "AddOn Internet Explorer";
         private const string Module_VDM = "AddOn VDM Client";
-        private const string Modules_Leo = "AddOn Leostream";
-        private const string Modules_RDP = "AddOn RDP";
+        private const string Module_Leo = "AddOn Leostream";
+        private const string Module_RDP = "AddOn RDP";
 
         private const string Key_DLWKeys = "DisableLocalWindowsKeys";
         private const string Key_autologondlg = "AutoLogonDlg";
@@ -359,8 +359,8 @@ namespace JalveLia
         private const string Key_cmdLine = "CmdLine";
         private const string Key_WOP = "WaitOnProcess";
 
-        private const string WM_TrayClassName = "HHTaskBar";
-        private const int IDM_APP_LAUNCHTASKMGR = 25;
+        private const string TrayClassName = "HHTaskBar";
+        private const int IDM_LOGOFF = 25;
 
         public FormHPviewOption()
         {
@@ -369,7 +369,7 @@ namespace JalveLia
             // The Leo, RDP and ICA buttons are hidden, so three button heights are cut from the
             // panel, the backdrop and the form; with 22-pixel buttons the form goes from 384 to
             // 318 pixels tall.
-            panel1.Height -= radioButtonICA.Height * 3;
+            panelModes.Height -= radioButtonICA.Height * 3;
             panelBG.Height -= radioButtonICA.Height * 3;
             this.Height =  FormHeight - radioButtonICA.Height * 3;
             CenterForm(this);
@@ -474,14 +474,14 @@ namespace JalveLia
 
             // Enabling runs after the try block, so a button is still greyed out when its add-on
             // is not installed, even if the stored mode selected it.
-            radioButtonICA.Enabled = ModuleCheck(Modules_ICA);
+            radioButtonICA.Enabled = ModuleCheck(Module_ICA);
             radioButtonIE.Enabled = ModuleCheck(Module_IE);
             // The Citrix Desktop button is enabled by the Internet Explorer add-on's install flag,
             // not by a Citrix module of its own.
             radioButtonXen.Enabled = ModuleCheck(Module_IE);
             radioButtonVDM.Enabled = ModuleCheck(Module_VDM);
-            radioButtonLeo.Enabled = ModuleCheck(Modules_Leo);
-            radioButtonRDP.Enabled = ModuleCheck(Modules_RDP);
+            radioButtonLeo.Enabled = ModuleCheck(Module_Leo);
+            radioButtonRDP.Enabled = ModuleCheck(Module_RDP);
 
         }
 
@@ -489,7 +489,7 @@ namespace JalveLia
         {
             try
             {
-                RegistryKey regKey_ModuleKey = Registry.LocalMachine.OpenSubKey(SecondaryKey + ModuleName);
+                RegistryKey regKey_ModuleKey = Registry.LocalMachine.OpenSubKey(Subkey_Apps + ModuleName);
                 // The module counts as installed only when Instl is exactly 1. A missing key
                 // throws, and the catch returns false.
                 int installed = (int)regKey_ModuleKey.GetValue(Key_Instl, 0);
@@ -533,55 +533,55 @@ namespace JalveLia
         /// </summary>
         private void doSave()
         {
-            string Key_Mode = string.Empty;
+            string mode = string.Empty;
             string username = "user" ;
 
             if (radioButtonLocal.Checked == true)
             {
-                Key_Mode = "LOCAL";
+                mode = Mode_Local;
             }
             if (radioButtonVDM.Checked == true)
             {
-                Key_Mode = "VDM";
+                mode = Mode_VDM;
             }
             if (radioButtonXen.Checked == true)
             {
-                Key_Mode = "XEN";
+                mode = Mode_XEN;
             }
             if (radioButtonLeo.Checked == true)
             {
-                Key_Mode = "LEO";
+                mode = Mode_Leo;
             }
             if (radioButtonIE.Checked == true)
             {
-                Key_Mode = "IE";
+                mode = Mode_IE;
             }
             if (radioButtonRDP.Checked == true)
             {
-                Key_Mode = "RDP";
+                mode = Mode_RDP;
             }
             // Radio buttons in one panel are exclusive, so at most one of these checks matches. If
-            // none is checked, Key_Mode stays empty, and that empty value is written and treated
+            // none is checked, mode stays empty, and that empty value is written and treated
             // as an appliance mode.
             if (radioButtonICA.Checked == true)
             {
-                Key_Mode = "ICA";
+                mode = Mode_ICA;
             }
                     
             try
             {
                 RegistryKey regKey_user = Registry.LocalMachine.OpenSubKey(Subkey_User + username, true);
-                regKey_user.SetValue(Key_TCMODE, Key_Mode);
+                regKey_user.SetValue(Key_TCMODE, mode);
                 regKey_user.Close();
 
                 // CreateSubKey makes sure the kiosk key exists. The WBT and Startup keys must
                 // already exist or the calls below throw.
                 RegistryKey regKey_CA = Registry.LocalMachine.CreateSubKey(ca_subkey);
-                RegistryKey regKey_WBT = Registry.LocalMachine.OpenSubKey(subkey, true);
+                RegistryKey regKey_WBT = Registry.LocalMachine.OpenSubKey(wbt_subkey, true);
                 RegistryKey regKey_Startup = Registry.LocalMachine.OpenSubKey(Subkey_Startup, true);
                 RegistryKey regKey_App;
 
-                if (Key_Mode != "LOCAL")  //Enter appliance mode
+                if (mode != Mode_Local)  //Enter appliance mode
                 {
                     regKey_WBT.SetValue(Key_DLWKeys, 1);
                     regKey_WBT.SetValue(Key_autologondlg, 1);
@@ -641,9 +641,9 @@ namespace JalveLia
                 Form f = new FormEndDialog(this);
                 if (DialogResult.Yes == f.ShowDialog())
                 {
-                    IntPtr hWndTray = FindWindow(WM_TrayClassName, null);
+                    IntPtr hWndTray = FindWindow(TrayClassName, null);
                     if (!hWndTray.Equals(IntPtr.Zero))
-                        PostMessage(hWndTray, WM_COMMAND, (IntPtr)IDM_APP_LAUNCHTASKMGR, IntPtr.Zero);
+                        PostMessage(hWndTray, WM_COMMAND, (IntPtr)IDM_LOGOFF, IntPtr.Zero);
                 }
                 f.Dispose();
             }
@@ -756,16 +756,8 @@ namespace JalveLia
 
         private void buttonHelp_Click(object sender, EventArgs e)
         {
-            System.Resources.ResourceManager erm;
-            
-            string StringHelp;
-            System.Reflection.Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
-            erm = new System.Resources.ResourceManager("JalveLia.Properties.Resources", asm);
-            
-            StringHelp = erm.GetString("StringHelp");
-
-           
-            MessageBox.Show(StringHelp, "IXVEVO EasyConfig Help");
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager("JalveLia.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
+            MessageBox.Show(resources.GetString("StringHelp"), "IXVEVO EasyConfig Help");
         }
 
 

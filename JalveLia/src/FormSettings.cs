@@ -26,7 +26,7 @@ namespace JalveLia
         private Button buttonNext;
         private Button buttonBack;
         private Button buttonCancel;
-        private Button button1;
+        private Button buttonClose;
         private Label labelTitle;
         private Label labelDesc;
         private TabPage tabCredential;
@@ -51,7 +51,7 @@ namespace JalveLia
         private TextBox textBoxProxyAddr;
         private CheckBox checkBoxProxy;
         private CheckBox checkBoxSecure;
-        private Label label1;
+        private Label labelCredentials;
 
         public FormSettings(string BrokerType, string Username, FormHPviewOption FHP, string description)
         {
@@ -385,47 +385,45 @@ namespace JalveLia
 
         private void doVDM()
         {
-            String w = String.Empty;
+            String server = String.Empty;
             if (textBoxAddress.Text.Length > 0)
             {
                 if (textBoxAddress.Text.IndexOf(@"http://") == 0)
                 {
-                    w = textBoxAddress.Text.Remove(0, 7);
+                    server = textBoxAddress.Text.Remove(0, 7);
                 }
                 else if (textBoxAddress.Text.IndexOf(@"https://") == 0)
                 {
-                    w = textBoxAddress.Text.Remove(0, 8);
+                    server = textBoxAddress.Text.Remove(0, 8);
                 }
-                else { w = textBoxAddress.Text; }
+                else { server = textBoxAddress.Text; }
 
                 if (checkBoxSecure.Checked == true)
                 {
-                    w = @"https://" + w;
+                    server = @"https://" + server;
                 }
-                else { w = @"http://" + w; }
+                else { server = @"http://" + server; }
 
-                w = w.TrimEnd('/');
+                server = server.TrimEnd('/');
             }
             RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IXVEVO\WBT\USERS\" + user, true);
-            RegistryKey key1 = key.CreateSubKey(@"VDM\settings");
+            RegistryKey settingsKey = key.CreateSubKey(@"VDM\settings");
             
-            key1.SetValue("brokersURL", "/broker/xml");
-            key1.SetValue("ScreenMode", "0");
-            key1.SetValue("LogoffMode", "1");
-            key1.SetValue("useIEproxy", "false");
-            key1.SetValue("autologin", "true");
-            key1.SetValue("server", w);
-            key1.SetValue("domain", textBoxDomain.Text);
-            key1.SetValue("username", textBoxUsername.Text);
+            settingsKey.SetValue("brokersURL", "/broker/xml");
+            settingsKey.SetValue("ScreenMode", "0");
+            settingsKey.SetValue("LogoffMode", "1");
+            settingsKey.SetValue("useIEproxy", "false");
+            settingsKey.SetValue("autologin", "true");
+            settingsKey.SetValue("server", server);
+            settingsKey.SetValue("domain", textBoxDomain.Text);
+            settingsKey.SetValue("username", textBoxUsername.Text);
 
-            String EncrytedText = EncryptString(textBoxPassword.Text);
-            key1.SetValue("password", EncrytedText);
+            settingsKey.SetValue("password", EncryptString(textBoxPassword.Text));
             
-            key1.SetValue("proxy", "");
-            key1.SetValue("brokerVersion", "2.0");
+            settingsKey.SetValue("proxy", "");
+            settingsKey.SetValue("brokerVersion", "2.0");
             Registry.LocalMachine.Flush();
-            key1.Close();
-            EncrytedText = null;
+            settingsKey.Close();
             
             key.Close();
 
@@ -447,7 +445,7 @@ namespace JalveLia
             if (tabControlSettings.SelectedIndex < tabControlSettings.TabPages.Count - 1) { tabControlSettings.SelectedIndex++; }
             else
             {
-                int badree = 0;
+                int failed = 0;
                 try
                 {
                     switch (broker_type)
@@ -472,9 +470,9 @@ namespace JalveLia
                 catch
                 {
                     MessageBox.Show("Error: Cannot save settings to registry", "Unable to save");
-                    badree = 1;
+                    failed = 1;
                 }
-                if (badree == 0)
+                if (failed == 0)
                 {
                     this.DialogResult = DialogResult.OK;
                     this.Close();
@@ -576,7 +574,7 @@ namespace JalveLia
             this.trackBarResolution = new TrackBar();
             this.labelResolution = new Label();
             this.tabCredential = new TabPage();
-            this.label1 = new Label();
+            this.labelCredentials = new Label();
             this.textBoxDomain = new TextBox();
             this.labelDomain = new Label();
             this.textBoxPassword = new TextBox();
@@ -592,7 +590,7 @@ namespace JalveLia
             this.buttonNext = new Button();
             this.buttonBack = new Button();
             this.buttonCancel = new Button();
-            this.button1 = new Button();
+            this.buttonClose = new Button();
             this.labelTitle = new Label();
             this.panelBack = new Panel();
             this.tabControlSettings.SuspendLayout();
@@ -724,7 +722,7 @@ namespace JalveLia
             // tabCredential
             // 
             this.tabCredential.BackColor = Color.Navy;
-            this.tabCredential.Controls.Add(this.label1);
+            this.tabCredential.Controls.Add(this.labelCredentials);
             this.tabCredential.Controls.Add(this.textBoxDomain);
             this.tabCredential.Controls.Add(this.labelDomain);
             this.tabCredential.Controls.Add(this.textBoxPassword);
@@ -737,13 +735,13 @@ namespace JalveLia
             this.tabCredential.Text = "Credentials";
             this.tabCredential.Click += new EventHandler(this.tabCredential_Click);
             // 
-            // label1
+            // labelCredentials
             // 
-            this.label1.ForeColor = Color.White;
-            this.label1.Location = new Point(10, 7);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(386, 20);
-            this.label1.Text = "Auto-login Credentials:";
+            this.labelCredentials.ForeColor = Color.White;
+            this.labelCredentials.Location = new Point(10, 7);
+            this.labelCredentials.Name = "labelCredentials";
+            this.labelCredentials.Size = new Size(386, 20);
+            this.labelCredentials.Text = "Auto-login Credentials:";
             // 
             // textBoxDomain
             // 
@@ -874,15 +872,15 @@ namespace JalveLia
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
             // 
-            // button1
+            // buttonClose
             // 
-            this.button1.Font = new Font("Tahoma", 10F, FontStyle.Bold);
-            this.button1.Location = new Point(396, 6);
-            this.button1.Name = "button1";
-            this.button1.Size = new Size(20, 20);
-            this.button1.TabIndex = 4;
-            this.button1.Text = "X";
-            this.button1.Click += new EventHandler(this.buttonCancel_Click);
+            this.buttonClose.Font = new Font("Tahoma", 10F, FontStyle.Bold);
+            this.buttonClose.Location = new Point(396, 6);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Size = new Size(20, 20);
+            this.buttonClose.TabIndex = 4;
+            this.buttonClose.Text = "X";
+            this.buttonClose.Click += new EventHandler(this.buttonCancel_Click);
             // 
             // labelTitle
             // 
@@ -910,7 +908,7 @@ namespace JalveLia
             this.ClientSize = new Size(423, 253);
             this.ControlBox = false;
             this.Controls.Add(this.labelTitle);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.buttonBack);
             this.Controls.Add(this.buttonNext);
